@@ -255,6 +255,7 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			inEndOfFrame = false;
+			Input.NextFrame();
 			foreach (MonoBehaviour mb in behaviours.ToList())
 				if (mb.awoken && !mb.started && mb.enabled && mb.gameObject.activeInHierarchy)
 				{
@@ -281,7 +282,6 @@ namespace UnityEngine
 			}
 			frameCount++;
 			Time.Advance();
-			Input.NextFrame();
 			if (quit)
 				PlayerPrefs.Save();
 		}

@@ -78,23 +78,12 @@ namespace UnityEngine
 		static Touch? current;
 		static KeyCode key;
 
-		public static void Queue(Touch? touch, KeyCode key = KeyCode.None)
-		{
-			if (queued.Count == 0 && current == null && Input.key == KeyCode.None)
-			{
-				current = touch;
-				Input.key = key;
-			}
-			else
-				queued.Enqueue((touch, key));
-		}
+		/// <summary>Queues one frame's input: a touch, a key, or neither.</summary>
+		public static void Queue(Touch? touch, KeyCode key = KeyCode.None) => queued.Enqueue((touch, key));
 
 		internal static void NextFrame()
 		{
-			current = null;
-			key = KeyCode.None;
-			if (queued.Count > 0)
-				(current, key) = queued.Dequeue();
+			(current, key) = queued.Count > 0 ? queued.Dequeue() : (null, KeyCode.None);
 		}
 
 		internal static void Clear()
@@ -104,7 +93,6 @@ namespace UnityEngine
 			key = KeyCode.None;
 		}
 
-		public static bool Pending => queued.Count > 0;
 		public static int touchCount => current == null ? 0 : 1;
 		public static Touch GetTouch(int index) => current.Value;
 		public static bool GetKeyDown(KeyCode k) => k != KeyCode.None && key == k;
