@@ -74,7 +74,7 @@ public class HintsManager : MonoBehaviour
     }
     /// <summary>
     /// Grants one hint per 600 counted seconds up to maximumHintCount. Seconds count only while the
-    /// game UI is showing and the won panel is away from x 0.
+    /// game UI is showing and the won panel is not slid in.
     /// </summary>
     public IEnumerator HintsTimer()
     {
@@ -89,7 +89,7 @@ public class HintsManager : MonoBehaviour
                     yield return new WaitForSeconds(1);
                     if (GFM.UIM.gameUI.activeInHierarchy) 
                     {
-						if (GFM.UIM.gameWon.localPosition.x != 0)
+						if (GFM.UIM.gameWon.localPosition != Vector3.zero)
 						{
 							timeFromStart++;
 							UpdateTimer();

@@ -81,10 +81,10 @@ public class OneClassicLevel
         this.movesForTwoMrkvas = movesTwo;
         this.timeToStart = timeToStart;
 
-        // Always saves a 4x4 grid, top row first, whatever size is; empty cells become tile 0.
-        for (int i = 3; i >= 0; i--)
+        // Saves the grid top row first; empty cells become tile 0.
+        for (int i = this.size - 1; i >= 0; i--)
         {
-            for (int j = 0; j < 4; j++)
+            for (int j = 0; j < this.size; j++)
             {
                 if (createdTiles[j, i] == null)
                 {

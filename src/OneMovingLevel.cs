@@ -45,8 +45,7 @@ public class OneMovingLevel
         this.movesForTwoMrkvas = movesTwo;
         this.timeToStart = timeToStart;
 
-        // Unlike the classic save, this uses the level's own size, so bigger boards are kept
-        // whole.
+        // Uses the level's own size, so bigger boards are kept whole.
         for (int i = this.size - 1; i >= 0; i--)
         {
             for (int j = 0; j < this.size; j++)
