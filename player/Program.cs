@@ -23,9 +23,6 @@ public class Session
 		string data = Option(args, "--data", Path.Combine(AppContext.BaseDirectory, "Data"));
 		string save = Option(args, "--save", Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "rabbit-path"));
 		string[] size = screen.Split('x');
-		LevelManager.classicLevelsList.Clear();
-		LevelManager.yummyLevelsList.Clear();
-		LevelManager.movingLevelsList.Clear();
 		Engine.Reset(Path.GetFullPath(data), Path.GetFullPath(save), int.Parse(size[0]), int.Parse(size[1]));
 		Engine.RegisterScene(0, Scene.BuildFirst);
 		Engine.RegisterScene(1, Scene.BuildGame);
