@@ -64,8 +64,8 @@ public class Session
 			case "tap":
 			case "hold":
 				GameObject button = Find(words[1]);
-				if (button == null || button.GetComponent<BoxCollider>() == null)
-					return "no button " + words[1] + "\n";
+				if (button == null || button.GetComponent<BoxCollider>() == null || !OnScreen(button.transform.TransformPoint(button.GetComponent<BoxCollider>().center)))
+					return "no button " + words[1] + " on the screen\n";
 				Vector3 point = Camera.main.WorldToScreenPoint(button.transform.TransformPoint(button.GetComponent<BoxCollider>().center));
 				int held = words[0] == "hold" ? (int)Math.Round(float.Parse(words[2], CultureInfo.InvariantCulture) * 60) : 0;
 				Touch(point, TouchPhase.Began);

@@ -29,18 +29,29 @@ public static class Scene
 		return box;
 	}
 
-	/// <summary>A tappable button: sprite, box collider and UI item, its click joined to the handler.</summary>
+	/// <summary>A tappable button: sprite, box collider and UI item, its click joined to the handler.
+	/// Its depth z is the collider's, as the scripts move buttons by 2D positions.</summary>
 	static GameObject Button(Transform parent, string name, float x, float y, Action onClick, float z = -0.5f, float w = 2.4f, float h = 1.2f)
 	{
-		GameObject go = Obj(name, parent, x, y, z);
+		GameObject go = Obj(name, parent, x, y);
 		go.AddComponent<tk2dSprite>();
-		Box(go, w, h);
+		Box(go, w, h).center = new Vector3(0, 0, z);
 		go.AddComponent<tk2dUIItem>().OnClick += onClick;
 		return go;
 	}
 
 	/// <summary>A full-screen collider with no item: it swallows touches behind it.</summary>
 	static GameObject Blocker(string name, float z) => Box(Obj(name, null, 0, 0, z), 40, 40).gameObject;
+
+	/// <summary>A panel's background: its sprite catches the touches on the 480x800 screen (12 x 20)
+	/// its slides are measured for, and none from its hidden places. The slides reset the panels' z,
+	/// so the depth is the collider's: in front of the game's buttons, behind the panel's own.</summary>
+	static Transform Panel(Transform parent, string name, float z)
+	{
+		GameObject go = Add<tk2dSprite>(parent, name).gameObject;
+		Box(go, 12, 20).center = new Vector3(0, 0, z);
+		return go.transform;
+	}
 
 	static AudioSource Source(Transform parent, string name) => Add<AudioSource>(parent, name);
 
@@ -126,13 +137,14 @@ public static class Scene
 		GameObject settingsButton = Button(home, "SettingsButton", -3, -8, BM.ShowSettings);
 		GameObject infoButton = Button(home, "InfoButton", 3, -8, BM.ShowInfo);
 		LcM.UI_Info = Text(infoButton.transform, "InfoLabel");
+		LcM.UI_Quit = Text(Button(home, "Quit", 0, -8, BM.ShowQuit).transform, "QuitLabel");
 
 		// Quit dialog.
-		UIM.quitScreenBackground = Add<tk2dSprite>(null, "QuitBackground", 0, 0, -7).transform;
+		UIM.quitScreenBackground = Panel(null, "QuitBackground", -7);
 		UIM.quitScreen = Obj("QuitScreen", null, 0, 0, -7.5f).transform;
 		LcM.UI_ReallyQuit = Text(UIM.quitScreen, "ReallyQuitText", 0, 2);
-		LcM.UI_Quit = Text(Button(UIM.quitScreen, "QuitYes", -2, -1, BM.QuitQuit).transform, "QuitLabel");
-		Button(UIM.quitScreen, "QuitNo", 2, -1, BM.HideQuit);
+		Button(UIM.quitScreen, "QuitYes", -2, -1, BM.QuitQuit, -8);
+		Button(UIM.quitScreen, "QuitNo", 2, -1, BM.HideQuit, -8);
 
 		// The three level lists.
 		TextMeshPro[] homeLabels = new TextMeshPro[4];
@@ -173,16 +185,17 @@ public static class Scene
 		MLM.badge = Add<tk2dSprite>(movingMenu, "MovingBadge", -5, 8.5f).gameObject;
 
 		// Settings: all sounds, music and sounds buttons with their on/off texts, six languages.
-		RM.musicButtons = Obj("SoundButtons", settings, 0, 3).transform;
+		// The sound buttons stand above the language buttons on every layout ResolutionManager makes.
+		RM.musicButtons = Obj("SoundButtons", settings).transform;
 		UIM.musicButtons = new[]
 		{
-			Button(RM.musicButtons, "AllSoundsButton", 0, 2, BM.GameAllSounds).GetComponent<tk2dSprite>(),
-			Button(RM.musicButtons, "MusicButton", 2, 0, BM.MusicTrigger).GetComponent<tk2dSprite>(),
-			Button(RM.musicButtons, "SoundsButton", 2, -1.5f, BM.SoundsTrigger).GetComponent<tk2dSprite>(),
+			Button(RM.musicButtons, "AllSoundsButton", 0, 6, BM.GameAllSounds).GetComponent<tk2dSprite>(),
+			Button(RM.musicButtons, "MusicButton", 2, 4, BM.MusicTrigger).GetComponent<tk2dSprite>(),
+			Button(RM.musicButtons, "SoundsButton", 2, 2.5f, BM.SoundsTrigger).GetComponent<tk2dSprite>(),
 		};
 		UIM.musicOnOffSprites = new[] { 30, 31 };
-		LcM.UI_Music = Text(RM.musicButtons, "MusicText", -2, 0);
-		LcM.UI_Sounds = Text(RM.musicButtons, "SoundsText", -2, -1.5f);
+		LcM.UI_Music = Text(RM.musicButtons, "MusicText", -2, 4);
+		LcM.UI_Sounds = Text(RM.musicButtons, "SoundsText", -2, 2.5f);
 		UIM.musicTextOnOff = new[] { Text(UIM.musicButtons[1].transform, "MusicOnOff"), Text(UIM.musicButtons[2].transform, "SoundsOnOff") };
 		LcM.UI_MusicSoundOnOff = UIM.musicTextOnOff;
 		RM.languageButtons = Obj("LanguageButtons", settings, 0, -2).transform;
@@ -245,7 +258,7 @@ public static class Scene
 		LcM.UI_PathComplete = UIM.pathCompleteText.gameObject.AddComponent<TextMeshPro>();
 
 		// Won / lost panel.
-		UIM.gameWonBackground = Add<tk2dSprite>(ui, "WonBackground", 0, 0, -5).transform;
+		UIM.gameWonBackground = Panel(ui, "WonBackground", -5);
 		UIM.gameWon = Obj("WonPanel", ui, 0, 0, -6).transform;
 		Transform won = UIM.gameWon;
 		UIM.wonPanelHeader = Text(won, "WonHeader", 0, 4);
@@ -260,11 +273,11 @@ public static class Scene
 			c.ps = c.gameObject.AddComponent<ParticleSystem>();
 			return c;
 		}).ToArray();
-		GameObject levels = Button(won, "WonLevels", -2, -2, BM.WinLevels);
-		GameObject homeButton = Button(won, "WonHome", 2, -2, BM.WinHome);
-		GameObject replay = Button(won, "WonRestart", -2, -3.5f, BM.GameRestart);
-		GameObject next = Button(won, "WonNext", 2, -3.5f, BM.WinNext);
-		GameObject wonHint = Button(won, "WonHint", 2, -2, BM.GameHint);
+		GameObject levels = Button(won, "WonLevels", -2, -2, BM.WinLevels, -6);
+		GameObject homeButton = Button(won, "WonHome", 2, -2, BM.WinHome, -6);
+		GameObject replay = Button(won, "WonRestart", -2, -3.5f, BM.GameRestart, -6);
+		GameObject next = Button(won, "WonNext", 2, -3.5f, BM.WinNext, -6);
+		GameObject wonHint = Button(won, "WonHint", 2, -2, BM.GameHint, -6);
 		UIM.levels = levels.GetComponent<BoxCollider>(); UIM.levelsSpr = levels.GetComponent<tk2dSprite>();
 		UIM.home = homeButton.GetComponent<BoxCollider>(); UIM.homeSpr = homeButton.GetComponent<tk2dSprite>();
 		UIM.restart = replay.GetComponent<BoxCollider>(); UIM.restartSpr = replay.GetComponent<tk2dSprite>();
@@ -276,12 +289,12 @@ public static class Scene
 		TextMeshPro levelsLabel = Text(levels.transform, "LevelsLabel");
 
 		// Pause panel.
-		UIM.pauseGameBackground = Add<tk2dSprite>(ui, "PauseBackground", 0, 0, -7).transform;
+		UIM.pauseGameBackground = Panel(ui, "PauseBackground", -7);
 		UIM.pauseGame = Obj("PausePanel", ui, 0, 0, -7.5f).transform;
 		LcM.UI_GamePaused = Text(UIM.pauseGame, "PausedText", 0, 3);
-		LcM.UI_Resume = Text(Button(UIM.pauseGame, "Resume", 0, 1, BM.PauseUnpause).transform, "ResumeLabel");
-		TextMeshPro pauseLevels = Text(Button(UIM.pauseGame, "PauseLevels", 0, -0.5f, BM.WinLevels).transform, "LevelsLabel");
-		TextMeshPro pauseHome = Text(Button(UIM.pauseGame, "PauseHome", 0, -2, BM.WinHome).transform, "HomeLabel");
+		LcM.UI_Resume = Text(Button(UIM.pauseGame, "Resume", 0, 1, BM.PauseUnpause, -8).transform, "ResumeLabel");
+		TextMeshPro pauseLevels = Text(Button(UIM.pauseGame, "PauseLevels", 0, -0.5f, BM.WinLevels, -8).transform, "LevelsLabel");
+		TextMeshPro pauseHome = Text(Button(UIM.pauseGame, "PauseHome", 0, -2, BM.WinHome, -8).transform, "HomeLabel");
 		LcM.UI_PausedTexts = new[] { LcM.UI_Resume, pauseLevels, pauseHome };
 		LcM.UI_Levels = new[] { levelsLabel, pauseLevels };
 		LcM.UI_HomeBtn = homeLabels.Concat(new[] { infoHome, pauseHome, Text(homeButton.transform, "HomeLabel") }).ToArray();

@@ -172,7 +172,7 @@ public class JobTests
 		p.Do("tap PauseButton", "wait 1");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(Vector3.zero, p.Get<UIManager>().pauseGame.localPosition);
-		p.Do("tap Resume", "wait 1");
+		p.Do("tap RestartButton", "wait 2", "tap Resume", "wait 1");
 		Assert.Equal(1f, Time.timeScale);
 	}
 
@@ -192,7 +192,7 @@ public class JobTests
 		p.Do("tap QuitNo", "wait 1");
 		Assert.Equal(21f, UIM.quitScreen.localPosition.y);
 		p.Get<HintsManager>().timeFromStart = 123;
-		p.Do("key escape", "wait 1", "tap QuitYes");
+		p.Do("tap Quit", "wait 1", "tap QuitYes");
 		Assert.True(p.S.Quit);
 		using FileStream f = File.OpenRead(Path.Combine(p.Save, "localFiles", "Save.dat"));
 		Assert.Equal(123, ((Save)new BinaryFormatter().Deserialize(f)).hintsTimer);
@@ -223,6 +223,7 @@ public class JobTests
 		Assert.Equal("Lecker", LcM.UI_YummyMode.text);
 		Assert.Equal(4.9f, LcM.UI_ClassicModeSmall[0].fontSize);
 		Assert.Contains("MusicOnOff: An", p.Do("look"));
+		Assert.Contains("MusicOnOff: Oui", new Play(screen: "320x480").Do("wait 4", "tap SettingsButton", "wait 1", "tap Francais", "wait 1", "look"));
 		CultureInfo ui = CultureInfo.CurrentUICulture;
 		CultureInfo.CurrentUICulture = new CultureInfo("it-IT");
 		try
