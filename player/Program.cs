@@ -91,7 +91,9 @@ public class Session
 		}
 	}
 
-	/// <summary>Drags the tile of board cell (x, y) one cell that way over four frames.</summary>
+	/// <summary>Drags the tile of board cell (x, y) one cell that way over four frames, then runs frames
+	/// (half a second at most) until the tiles rest in the cells the grid holds them in, as no finger
+	/// swipes again before the slide has ended.</summary>
 	string Swipe(int x, int y, Vector2 direction)
 	{
 		GameManager GM = Find<GameManager>();
@@ -105,7 +107,18 @@ public class Session
 		Touch(from + step, TouchPhase.Moved);
 		Touch(from + step, TouchPhase.Ended);
 		Frames(4);
+		for (int i = 0; i < 30 && GM.gameTiles != null && !Resting(GM); i++)
+			Frames(1);
 		return string.Empty;
+	}
+
+	static bool Resting(GameManager GM)
+	{
+		for (int x = 0; x < GM.gameTiles.GetLength(0); x++)
+			for (int y = 0; y < GM.gameTiles.GetLength(1); y++)
+				if (GM.gameTiles[x, y] != null && Vector2.Distance(GM.gameTiles[x, y].transform.localPosition, new Vector2(x * 2.05f, y * 1.85f)) > 0.001f)
+					return false;
+		return true;
 	}
 
 	static bool OnScreen(Vector3 world)
@@ -138,8 +151,9 @@ public class Session
 				levels.Add(level.id.ToString("00") + (level.locked ? " locked" : " " + new string('*', level.numberOfMrkvas) + new string('.', 3 - level.numberOfMrkvas)));
 		}
 		s.AppendLine("buttons: " + string.Join(", ", buttons));
+		bool badge = new[] { Find<ClassicLevelManager>().badge, Find<YummyLevelManager>().badge, Find<MovingLevelManager>().badge }.Any(b => b.activeInHierarchy);
 		if (levels.Count > 0)
-			s.AppendLine("levels: " + string.Join(" | ", levels));
+			s.AppendLine("levels: " + string.Join(" | ", levels) + (badge ? " | badge" : ""));
 		foreach (GameObject o in active.Where(o => o.GetComponent<TextMeshPro>() != null && o.GetComponent<LevelSelectionButton>() == null))
 		{
 			string text = o.GetComponent<TextMeshPro>().text;
@@ -159,12 +173,14 @@ public class Session
 
 	/// <summary>One row a board row, top first: S start, E end, # block, | and - straights,
 	/// L r 7 J corners (exits up+right, right+down, down+left, left+up), . free; m movable,
-	/// * a carrot, R the rabbit.</summary>
+	/// * a carrot, R the rabbit, h the hint's hand on the tile to move, + the hint's target cell.</summary>
 	static string Board(GameManager GM)
 	{
 		StringBuilder s = new StringBuilder("board:\n");
 		int size = GM.LLM.sizeOfGame;
 		Vector3 rabbit = GM.bunny.transform.localPosition;
+		GameObject handTile = GM.hand.activeInHierarchy ? GM.FindGameObjectFromID(GM.typeOfThisLevel == 2 ? GM.movingMove.id : GM.move.id) : null;
+		Vector3 selector = GM.selector.transform.localPosition;
 		for (int y = size - 1; y >= 0; y--)
 		{
 			s.Append("  ");
@@ -180,6 +196,10 @@ public class Session
 					cell += "*";
 				if (GM.bunny.activeInHierarchy && Mathf.RoundToInt(rabbit.x / 2.05f) == x && Mathf.RoundToInt(rabbit.y / 1.85f) == y)
 					cell += "R";
+				if (go != null && go == handTile)
+					cell += "h";
+				if (GM.selector.activeInHierarchy && Mathf.RoundToInt(selector.x / 2.05f) == x && Mathf.RoundToInt(selector.y / 1.85f) == y)
+					cell += "+";
 				s.Append(cell.PadRight(5));
 			}
 			s.AppendLine();

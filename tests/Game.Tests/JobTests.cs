@@ -57,8 +57,11 @@ public class JobTests
 		Assert.Contains("TargetBest: Target: 1\tBest: 1", won);
 		Assert.Equal(3, SaveManager.ReturnSaveFile().classicLevelsSave[0].mrkvas);
 		Assert.Equal(0, SaveManager.ReturnSaveFile().classicLevelsSave[1].locked);
-		p.Do("tap WonNext", "wait 4", "swipe 3 2 right");
-		Assert.Empty(p.GM.movesHistory);
+		string edge = p.Do("tap WonNext", "wait 4", "swipe 3 2 right", "look");
+		Assert.Contains("  #    .    .    |m   \n", edge);
+		Assert.Contains("MovesCount: 0", edge);
+		string quick = p.Do("swipe 1 1 up", "swipe 1 2 left", "swipe 0 0 right", "swipe 1 2 right", "look");
+		Assert.Contains("  .    #    Ev   .    \n  #    .    |m   |m   \n  .    .    .    #    \n", quick);
 	}
 
 	[Fact]
@@ -125,8 +128,9 @@ public class JobTests
 		Play p = new Play(Play.Copy(C.ClassicOpen));
 		p.Do("wait 4");
 		p.Open("Classic", 1);
-		Assert.True(p.GM.hand.activeSelf);
-		Assert.Contains("HintCount: Hint(5/10)", p.Do("look"));
+		string hint = p.Do("look");
+		Assert.Contains(".+   |mh", hint);
+		Assert.Contains("HintCount: Hint(5/10)", hint);
 		p.Do("swipe 1 2 left", "wait 9", "tap WonNext", "wait 4");
 		Assert.Contains("HintCount: Hint(4/10)", p.Do("tap HintButton", "wait 3", "look"));
 		Assert.True(p.GM.enabledHint);

@@ -140,7 +140,7 @@ public class Campaign
 			End(p, "moving " + level, "wait 12");
 		}
 		p.Do("tap WonHome", "wait 1");
-		BadgesShown = p.Get<ClassicLevelManager>().badge.activeSelf && p.Get<YummyLevelManager>().badge.activeSelf && p.Get<MovingLevelManager>().badge.activeSelf;
+		BadgesShown = p.Get<ClassicLevelManager>().badge.activeSelf && p.Get<YummyLevelManager>().badge.activeSelf && p.Do("tap MovingButton", "wait 1", "look").Contains(" | badge");
 		AllPlayed = Play.Copy(p.Save);
 	}
 }
