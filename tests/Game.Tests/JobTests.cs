@@ -67,15 +67,12 @@ public class JobTests
 	[Fact]
 	public void YummyLevel_CarrotsEatenAreTheRating_NoneIsLost()
 	{
-		Play p = new Play();
+		Play p = new Play(Play.Copy(C.AllPlayed));
 		p.Do("wait 4");
-		p.Open("Yummy", 1);
-		Assert.Contains("TargetBest: Carrots collected: 3", p.Do("swipe 2 1 down", "wait 9", "look"));
-		p.Do("tap WonHome", "wait 4");
-		p.Open("Yummy", 1);
-		foreach (GameObject tile in p.GM.gameTiles)
-			tile?.GetComponent<Tiles>().mrkvaObject?.SetActive(false);
-		string lost = p.Do("swipe 2 1 down", "wait 9", "look");
+		p.Open("Yummy", 3);
+		Assert.Contains("TargetBest: Carrots collected: 3", p.Do("swipe 1 2 right", "swipe 3 3 left", "wait 9", "look"));
+		p.Do("tap WonRestart", "wait 4");
+		string lost = p.Do("swipe 2 1 right", "swipe 1 1 right", "swipe 3 2 left", "swipe 1 3 right", "wait 9", "look");
 		Assert.Contains("WonHeader: Level lost", lost);
 		Assert.Contains("SolvedIn: Try again", lost);
 		Assert.Contains("WonHint", lost);
