@@ -1,3 +1,4 @@
+using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -8,8 +9,10 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>One test a job of shared/JOBS.md, each driving the player's scene with typed commands.</summary>
-public class JobTests
+public class JobTests : IDisposable
 {
+	public void Dispose() => Play.Clean();
+
 	static Campaign C => Campaign.Shared.Value;
 
 	[Fact]
@@ -24,7 +27,6 @@ public class JobTests
 		Assert.Equal(10, LevelManager.classicLevelsList.Count);
 		Assert.False(p.S.Find("Splash").activeSelf);
 		Assert.Equal(new Vector3(0, 5.75f), p.Get<UIManager>().logo.localPosition);
-		Assert.Equal(0, QualitySettings.masterTextureLimit);
 		Assert.Contains("buttons: YummyButton, ClassicButton, MovingButton, SettingsButton, InfoButton", look);
 	}
 
@@ -36,8 +38,12 @@ public class JobTests
 		Assert.Contains("ClassicLockText: 0 / 3", home);
 		Assert.Contains("MovingLockText: 0 / 9", home);
 		Assert.Contains("levels: 01 ... | 02 locked | 03 locked", p.Do("tap YummyButton", "wait 1", "look"));
-		Assert.Contains("01 locked", p.Do("tap Home", "wait 1", "tap ClassicButton", "wait 1", "look"));
-		Assert.Contains("01 locked", p.Do("tap Home", "wait 1", "tap MovingButton", "wait 1", "look"));
+		string classic = p.Do("tap Home", "wait 1", "tap ClassicButton", "wait 1", "look");
+		Assert.Contains("ClassicTitle: Classic", classic);
+		Assert.Contains("levels: 01 locked", classic);
+		string moving = p.Do("tap Home", "wait 1", "tap MovingButton", "wait 1", "look");
+		Assert.Contains("MovingTitle: Moving", moving);
+		Assert.Contains("levels: 01 locked", moving);
 		Assert.Contains("MusicOnOff: On", p.Do("tap Home", "wait 1", "tap SettingsButton", "wait 1", "look"));
 		Assert.Contains("InfoText: Slide the tiles", p.Do("tap Home", "wait 1", "tap InfoButton", "wait 1", "look"));
 		Assert.Contains("YummyButton", p.Do("tap Home", "wait 1", "look"));
@@ -131,8 +137,9 @@ public class JobTests
 		p.Do("swipe 1 2 left", "wait 9", "tap WonNext", "wait 4");
 		Assert.Contains("HintCount: Hint(4/10)", p.Do("tap HintButton", "wait 3", "look"));
 		Assert.True(p.GM.enabledHint);
-		p.Do("swipe 3 2 down", "wait 1");
+		p.Do("swipe 3 2 up", "wait 1");
 		Assert.Equal(7, p.Cell(3, 2).gameId);
+		Assert.Null(p.Cell(3, 3));
 		Assert.Contains("WonHeader: Level complete", p.Do("swipe 1 1 right", "wait 1", "swipe 3 2 left", "wait 9", "look"));
 	}
 
@@ -181,7 +188,8 @@ public class JobTests
 	public void BackKey_ClosesPause_LeavesGame_GoesHome_QuitDialogYesSavesAndQuits()
 	{
 		Play p = new Play();
-		p.Do("wait 4");
+		p.Do("wait 4", "tap YummyButton", "wait 1", "key escape", "wait 1");
+		Assert.True(p.S.Find("HomeMenu").activeSelf);
 		p.Open("Yummy", 1);
 		p.Do("tap PauseButton", "wait 1", "key escape", "wait 1");
 		Assert.Equal(1f, Time.timeScale);

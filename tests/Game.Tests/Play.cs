@@ -8,6 +8,23 @@ using UnityEngine;
 /// <summary>A game started through the player with a fresh (or given) save folder.</summary>
 public class Play
 {
+	/// <summary>Every save folder of this run; a test's own are deleted when it ends, the rest at exit.</summary>
+	static readonly string Root = Path.Combine(Path.GetTempPath(), "rabbit-tests-" + Environment.ProcessId);
+
+	static Play()
+	{
+		Directory.CreateDirectory(Root);
+		AppDomain.CurrentDomain.ProcessExit += (sender, e) => Directory.Delete(Root, true);
+	}
+
+	/// <summary>Deletes the save folders but the campaign's.</summary>
+	public static void Clean()
+	{
+		foreach (string folder in Directory.GetDirectories(Root))
+			if (!Campaign.Shared.IsValueCreated || (folder != Campaign.Shared.Value.ClassicOpen && folder != Campaign.Shared.Value.AllPlayed))
+				Directory.Delete(folder, true);
+	}
+
 	public readonly Session S;
 	public readonly string Save;
 	public readonly List<string> Log = new List<string>();
@@ -19,7 +36,7 @@ public class Play
 		LevelManager.yummyLevelsList.Clear();
 		LevelManager.movingLevelsList.Clear();
 		typeof(SaveManager).GetField("saveFile", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Save());
-		Save = save ?? Path.Combine(Path.GetTempPath(), "rabbit-test-" + Guid.NewGuid().ToString("N"));
+		Save = save ?? Path.Combine(Root, Guid.NewGuid().ToString("N"));
 		S = new Session("--save", Save, "--screen", screen);
 		Application.logMessageReceived += (message, stack, type) => Log.Add(message);
 	}
@@ -62,25 +79,22 @@ public class Play
 
 /// <summary>
 /// Plays every level once, in the order a player opens them: yummy 1, the classic levels, the other
-/// yummy levels, the moving levels (those by the hint button), recording what each ending showed.
+/// yummy levels, the moving levels (those by the hint button), noting what the endings showed.
 /// </summary>
 public class Campaign
 {
 	public static readonly Lazy<Campaign> Shared = new Lazy<Campaign>(() => new Campaign());
 
-	public readonly List<(string level, string look, bool rabbitAtEnd)> Ends = new List<(string, string, bool)>();
 	public readonly List<string> NextHidden = new List<string>();
 	public string ClassicOpen, AllPlayed;
 	public bool ClassicLockShownBeforeHome, ClassicLockGoneAfterHome, MovingLockGone;
 	public int HintsBeforeTenth, HintsAfterTenth, HintsAfterTenthAgain;
 	public bool BadgesShown;
 
-	/// <summary>Waits for the ending and records it; true when the won panel hides or disables next.</summary>
+	/// <summary>Waits for the ending; true when the won panel hides or disables next.</summary>
 	bool End(Play p, string level, string wait = "wait 9")
 	{
 		p.Do(wait);
-		GameManager GM = p.GM;
-		Ends.Add((level, p.Do("look"), GM.bunnyScript.transform.localPosition == GM.end.transform.localPosition));
 		BoxCollider next = p.Get<UIManager>().next;
 		bool hidden = !next.gameObject.activeSelf || !next.enabled;
 		if (hidden)

@@ -1,10 +1,13 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 /// <summary>The rules the jobs rest on: exits by rotation, parsing, the hint timer, the rating.</summary>
-public class RuleTests
+public class RuleTests : IDisposable
 {
+	public void Dispose() => Play.Clean();
+
 	[Fact]
 	public void Tiles_RotationTurnsTheExitsClockwise()
 	{
@@ -43,7 +46,7 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void HintTimer_CountsPlayedSecondsAndGivesAHintEveryTenMinutes()
+	public void HintTimer_CountsPlayedSecondsAndGivesAHintEveryTenMinutes_UpToTen()
 	{
 		Play p = new Play();
 		p.Do("wait 4");
@@ -52,12 +55,13 @@ public class RuleTests
 		Assert.Contains("TimeToHint: (9:5", p.Do("look"));
 		HM.timeFromStart = 560;
 		Assert.Contains("TimeToHint: (0:3", p.Do("wait 1.5", "look"));
+		HM.currentHintCount = 9;
 		HM.timeFromStart = 598;
-		p.Do("wait 3");
-		Assert.Equal(6, HM.currentHintCount);
-		Assert.Contains("HintCount: Hint(6/10)", p.Do("look"));
-		HM.currentHintCount = 10;
-		Assert.Contains("TimeToHint: (0:00)", p.Do("wait 2", "look"));
+		Assert.Contains("HintCount: Hint(10/10)", p.Do("wait 3", "look"));
+		HM.timeFromStart = 598;
+		string capped = p.Do("wait 3", "look");
+		Assert.Contains("HintCount: Hint(10/10)", capped);
+		Assert.Contains("TimeToHint: (0:00)", capped);
 	}
 
 	[Fact]
