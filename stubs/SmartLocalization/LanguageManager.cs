@@ -11,7 +11,6 @@ namespace SmartLocalization
 {
 	public class SmartCultureInfo
 	{
-		public string languageCode;
 		public string englishName;
 	}
 
@@ -70,7 +69,7 @@ namespace SmartLocalization
 				return;
 			}
 			column = index;
-			CurrentlyLoadedCulture = new SmartCultureInfo { languageCode = languageCode, englishName = new CultureInfo(languageCode).EnglishName };
+			CurrentlyLoadedCulture = new SmartCultureInfo { englishName = new CultureInfo(languageCode).EnglishName };
 		}
 
 		public string GetTextValue(string key) => key != null && rows.TryGetValue(key, out string[] row) && column < row.Length ? row[column] : null;

@@ -110,11 +110,6 @@ namespace UnityEngine
 				c.Stop();
 		}
 
-		public void StopCoroutine(Coroutine routine)
-		{
-			routine?.Stop();
-		}
-
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in Engine.coroutines.Where(c => c.owner == this).ToList())
@@ -203,7 +198,4 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class HideInInspector : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
 }

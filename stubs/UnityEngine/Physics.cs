@@ -9,9 +9,8 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger;
-		public Vector2 offset;
 
-		internal Vector2 Center => transform.TransformPoint(offset);
+		internal Vector2 Center => transform.position;
 		internal Vector2 Scale => new Vector2(Math.Abs(transform.lossyScale.x), Math.Abs(transform.lossyScale.y));
 		internal bool Live => enabled && gameObject.activeInHierarchy;
 	}

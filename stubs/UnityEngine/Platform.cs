@@ -19,7 +19,6 @@ namespace UnityEngine
 		}
 
 		public static void Log(object message) => Write(message?.ToString(), string.Empty, LogType.Log);
-		public static void LogError(object message) => Write(message?.ToString(), string.Empty, LogType.Error);
 		public static void LogException(Exception e) => Write(e.GetType().Name + ": " + e.Message, e.StackTrace ?? string.Empty, LogType.Exception);
 	}
 
@@ -143,7 +142,6 @@ namespace UnityEngine
 	public class WWW : IDisposable
 	{
 		public byte[] bytes { get; private set; }
-		public string text => System.Text.Encoding.UTF8.GetString(bytes);
 
 		public WWW(string url)
 		{
@@ -168,7 +166,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop, mute;
-		public float volume = 1f;
 		public bool isPlaying { get; private set; }
 		public AudioClip lastOneShot { get; private set; }
 
@@ -177,10 +174,10 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip oneShot) => lastOneShot = oneShot;
 	}
 
+	/// <summary>Nothing is drawn: playing shows no particles.</summary>
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public void Play() => isPlaying = true;
+		public void Play() { }
 	}
 }
 
