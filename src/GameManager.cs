@@ -122,6 +122,7 @@ public class GameManager : MonoBehaviour
 		// A yummy level counts as lost if the bunny reached the goal with no stars collected.
 		if (typeOfThisLevel == 1 && collectedStars == 0)
 		{
+			UIM.EnableDisablingOverlay(false);
 			LevelFailed();
 			yield break;
 		}

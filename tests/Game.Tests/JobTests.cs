@@ -81,7 +81,7 @@ public class JobTests : IDisposable
 		string lost = p.Do("swipe 2 1 right", "swipe 1 1 right", "swipe 3 2 left", "swipe 1 3 right", "wait 9", "look");
 		Assert.Contains("WonHeader: Level lost", lost);
 		Assert.Contains("SolvedIn: Try again", lost);
-		Assert.Contains("WonHint", lost);
+		Assert.Contains("buttons: WonLevels, WonRestart, WonHint\n", lost);
 	}
 
 	[Fact]
