@@ -63,10 +63,11 @@ public class Session
 				return string.Empty;
 			case "tap":
 			case "hold":
-				GameObject button = Find(words[1]);
-				if (button == null || button.GetComponent<BoxCollider>() == null || !OnScreen(button.transform.TransformPoint(button.GetComponent<BoxCollider>().center)))
+				BoxCollider box = Find(words[1])?.GetComponent<BoxCollider>();
+				Vector3 center = box == null ? Vector3.zero : box.transform.TransformPoint(box.center);
+				if (box == null || !OnScreen(center))
 					return "no button " + words[1] + " on the screen\n";
-				Vector3 point = Camera.main.WorldToScreenPoint(button.transform.TransformPoint(button.GetComponent<BoxCollider>().center));
+				Vector3 point = Camera.main.WorldToScreenPoint(center);
 				int held = words[0] == "hold" ? (int)Math.Round(float.Parse(words[2], CultureInfo.InvariantCulture) * 60) : 0;
 				Touch(point, TouchPhase.Began);
 				for (int i = 0; i < held; i++)
