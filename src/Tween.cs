@@ -39,7 +39,7 @@ public class Tween : MonoBehaviour {
 		}
 		// for precision
 		tr.localPosition = newPosition;
-		while (time < step/4) {
+		while (time < 1/(step*4)) {
 			tr.localPosition = newPosition + direction * Mathf.Sin (Mathf.PI * (time * step * 4)) * sizeOfOvershoot;
 			time += Time.deltaTime;
 			yield return new WaitForEndOfFrame();
@@ -71,7 +71,7 @@ public class Tween : MonoBehaviour {
 			tr.localScale = Vector3.MoveTowards(tr.localScale, newScale, step);
 			yield return new WaitForEndOfFrame();
 		}
-		while (time < step/4) {
+		while (time < 1/(step*4)) {
 			tr.localScale = newScale + direction * Mathf.Sin (Mathf.PI * (time * step * 4)) * sizeOfOverShoot;
 			time += Time.deltaTime;
 			yield return new WaitForEndOfFrame();

@@ -93,7 +93,12 @@ public class JobTests : IDisposable
 		Assert.Contains("Countdown: ", p.Do("look"));
 		Assert.False(p.Get<UIManager>().stepBackBtn.enabled);
 		Assert.Contains("WonHeader: Level complete", p.Do("swipe 1 1 down", "wait 0.5", "swipe 2 1 down", "wait 20", "look"));
-		p.Do("tap WonRestart", "wait 22");
+		p.Do("tap WonRestart");
+		float speech = 0f;
+		for (int i = 0; i < 60; i++, p.Do("wait 0.1"))
+			speech = Math.Max(speech, p.GM.bunnyScript.bunnyText.localScale.x);
+		Assert.True(speech > 1.5f);
+		p.Do("wait 16");
 		Assert.Contains("WonHeader: Level lost", p.Do("look"));
 		Assert.True(p.GM.bunnyScript.bunnySprite.Sprite.color.a < 0.1f);
 	}
