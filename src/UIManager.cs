@@ -258,9 +258,9 @@ public class UIManager : MonoBehaviour
             gameWon.gameObject.SetActive(true);
         }
 
-        // A pause panel at x == 0 means it has slid fully in, so leaving or entering the game
+        // A pause panel at (0, 0) means it has slid fully in, so leaving or entering the game
         // while paused also unpauses it.
-        if (pauseGame.localPosition.x == 0) //triggered while game paused
+        if (pauseGame.localPosition.x == 0 && pauseGame.localPosition.y == 0) //triggered while game paused
         {
             GFM.PauseGame(false);
         }

@@ -182,6 +182,7 @@ public class JobTests : IDisposable
 		Play p = new Play();
 		p.Do("wait 4");
 		p.Open("Yummy", 1);
+		Assert.Equal(21f, p.Get<UIManager>().pauseGame.localPosition.y);
 		p.Do("tap PauseButton", "wait 1");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(Vector3.zero, p.Get<UIManager>().pauseGame.localPosition);
