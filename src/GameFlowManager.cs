@@ -387,6 +387,8 @@ public class GameFlowManager : MonoBehaviour {
 			temporarySave.classicLevelsSave [thisLevelID].moves = tempMoves;
 			temporarySave.classicLevelsSave [thisLevelID].mrkvas = GM.collectedStars;
 		}
+		temporarySave.totalClassicMrkvas -= previousStarsOnThisLevel;
+		temporarySave.totalClassicMrkvas += temporarySave.classicLevelsSave [GM.thisLevelID].mrkvas;
 		yield return null;
 		if (temporarySave.classicLevelsSave.Count == thisLevelID + 1) {
 			if (temporarySave.totalClassicMrkvas == temporarySave.classicLevelsSave.Count * 3) {
@@ -397,8 +399,6 @@ public class GameFlowManager : MonoBehaviour {
 			temporarySave.nextClassicLevel = thisLevelID + 2;
 		}
 		yield return null;
-		temporarySave.totalClassicMrkvas -= previousStarsOnThisLevel;
-		temporarySave.totalClassicMrkvas += temporarySave.classicLevelsSave [GM.thisLevelID].mrkvas;
 		LLM.bestMoves = temporarySave.classicLevelsSave [thisLevelID].moves;
 		temporarySave.numberOfHints = HM.currentHintCount;
 		temporarySave.hintsTimer = HM.timeFromStart;
@@ -417,6 +417,8 @@ public class GameFlowManager : MonoBehaviour {
 		if (temporarySave.yummyLevelsSave [thisLevelID].mrkvas <= GM.collectedStars) {
 			temporarySave.yummyLevelsSave [thisLevelID].mrkvas = GM.collectedStars;
 		}
+		temporarySave.totalYummyMrkvas -= previousStarsOnThisLevel;
+		temporarySave.totalYummyMrkvas += temporarySave.yummyLevelsSave [thisLevelID].mrkvas;
 		yield return null;
 		if (temporarySave.yummyLevelsSave.Count == thisLevelID + 1) {
 			if (temporarySave.totalYummyMrkvas == temporarySave.yummyLevelsSave.Count * 3) {
@@ -427,8 +429,6 @@ public class GameFlowManager : MonoBehaviour {
 			temporarySave.nextStarLevel = thisLevelID + 2;
 		}
 		yield return null;
-		temporarySave.totalYummyMrkvas -= previousStarsOnThisLevel;
-		temporarySave.totalYummyMrkvas += temporarySave.yummyLevelsSave [thisLevelID].mrkvas;
 		LLM.bestMoves = temporarySave.yummyLevelsSave [thisLevelID].moves;
 		temporarySave.numberOfHints = HM.currentHintCount;
 		temporarySave.hintsTimer = HM.timeFromStart;
@@ -445,6 +445,8 @@ public class GameFlowManager : MonoBehaviour {
 			temporarySave.movingLevelsSave [thisLevelID].moves = tempMoves;
 			temporarySave.movingLevelsSave [thisLevelID].mrkvas = GM.collectedStars;
 		}
+		temporarySave.totalMovingMrkvas -= previousStarsOnThisLevel;
+		temporarySave.totalMovingMrkvas += temporarySave.movingLevelsSave [thisLevelID].mrkvas;
 		yield return null;
 		if (temporarySave.movingLevelsSave.Count == thisLevelID + 1) {
 			if (temporarySave.totalMovingMrkvas == temporarySave.movingLevelsSave.Count * 3) {
@@ -455,8 +457,6 @@ public class GameFlowManager : MonoBehaviour {
 			temporarySave.nextMovingLevel = thisLevelID + 2;
 		}
 		yield return null;
-		temporarySave.totalMovingMrkvas -= previousStarsOnThisLevel;
-		temporarySave.totalMovingMrkvas += temporarySave.movingLevelsSave [thisLevelID].mrkvas;
 		LLM.bestMoves = temporarySave.movingLevelsSave [thisLevelID].moves;
 		temporarySave.numberOfHints = HM.currentHintCount;
 		temporarySave.hintsTimer = HM.timeFromStart;
