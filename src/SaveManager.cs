@@ -21,7 +21,7 @@ public static class SaveManager {
 		saveFile.CreateMovingList (LevelManager.movingLevelsList.Count);
 		yield return null;
 
-		FileStream f = File.Create (LevelManager.GetPath (fileName)); //Serialize the save file
+		using FileStream f = File.Create (LevelManager.GetPath (fileName)); //Serialize the save file
 		BinaryFormatter bf = new BinaryFormatter ();
 		bf.Serialize (f, saveFile);
 		f.Close ();
@@ -30,7 +30,7 @@ public static class SaveManager {
 
 	public static IEnumerator LoadSaveFile (bool firstRun) {
 		BinaryFormatter bf = new BinaryFormatter (); //Deserialize the save file
-		FileStream file = File.Open (LevelManager.GetPath (fileName), FileMode.Open);
+		using FileStream file = File.Open (LevelManager.GetPath (fileName), FileMode.Open);
 		saveFile = (Save)bf.Deserialize (file);
 		file.Close ();
 
@@ -48,7 +48,7 @@ public static class SaveManager {
 	public static void SaveSaveFile (Save newSave) {
 		saveFile = newSave;
 		BinaryFormatter bf = new BinaryFormatter ();
-		FileStream file = File.Open (LevelManager.GetPath (fileName), FileMode.Create);
+		using FileStream file = File.Open (LevelManager.GetPath (fileName), FileMode.Create);
 		bf.Serialize (file, saveFile);
 		file.Close ();
 	}
