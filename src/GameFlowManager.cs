@@ -53,11 +53,11 @@ public class GameFlowManager : MonoBehaviour {
 	public bool music = true;
 	public bool sounds = true;
 
-	string key1 = "allSounds";
-	string key2 = "music";
-	string key3 = "sounds";
-	string key4 = "language";
-	string key5 = "firstRun";
+	string allSoundsKey = "allSounds";
+	string musicKey = "music";
+	string soundsKey = "sounds";
+	string languageKey = "language";
+	string firstRunKey = "firstRun";
 
 	void Start () {
 		Application.targetFrameRate = 60;
@@ -127,11 +127,11 @@ public class GameFlowManager : MonoBehaviour {
 	}
 
 	bool CheckFirstRun () {
-		if (!PlayerPrefs.HasKey (key5)) {
-			PlayerPrefs.SetInt (key5, version);
+		if (!PlayerPrefs.HasKey (firstRunKey)) {
+			PlayerPrefs.SetInt (firstRunKey, version);
 			return true;
-		} else if (PlayerPrefs.GetInt (key5) < version) {
-			PlayerPrefs.SetInt (key5, version);
+		} else if (PlayerPrefs.GetInt (firstRunKey) < version) {
+			PlayerPrefs.SetInt (firstRunKey, version);
 			return true;
 		} else
 			return false;
@@ -171,17 +171,17 @@ public class GameFlowManager : MonoBehaviour {
 	}
 
 	void LoadSoundStates () {
-		if (PlayerPrefs.GetInt (key1) == 1) {
+		if (PlayerPrefs.GetInt (allSoundsKey) == 1) {
 			allSounds = true;
 		} else {
 			allSounds = false;
 		}
-		if (PlayerPrefs.GetInt (key2) == 1) {
+		if (PlayerPrefs.GetInt (musicKey) == 1) {
 			music = true;
 		} else {
 			music = false;
 		}
-		if (PlayerPrefs.GetInt (key3) == 1) {
+		if (PlayerPrefs.GetInt (soundsKey) == 1) {
 			sounds = true;
 		} else {
 			sounds = false;
@@ -191,49 +191,49 @@ public class GameFlowManager : MonoBehaviour {
 
 	//First time game opening settings
 	void CheckIfSoundExists () {
-		if (!PlayerPrefs.HasKey (key1)) {
-			PlayerPrefs.SetInt (key1, 1);
+		if (!PlayerPrefs.HasKey (allSoundsKey)) {
+			PlayerPrefs.SetInt (allSoundsKey, 1);
 		}
-		if (!PlayerPrefs.HasKey (key2)) {
-			PlayerPrefs.SetInt (key2, 1);
+		if (!PlayerPrefs.HasKey (musicKey)) {
+			PlayerPrefs.SetInt (musicKey, 1);
 		}
-		if (!PlayerPrefs.HasKey (key3)) {
-			PlayerPrefs.SetInt (key3, 1);
+		if (!PlayerPrefs.HasKey (soundsKey)) {
+			PlayerPrefs.SetInt (soundsKey, 1);
 		}
 	}
 
 	//Save sound settings only whenever it's changed by the user
 	public void SaveOnlySound () {
 		if (allSounds) {
-			PlayerPrefs.SetInt (key1, 1);
+			PlayerPrefs.SetInt (allSoundsKey, 1);
 		} else {
-			PlayerPrefs.SetInt (key1, 0);
+			PlayerPrefs.SetInt (allSoundsKey, 0);
 		}
 		if (music) {
-			PlayerPrefs.SetInt (key2, 1);
+			PlayerPrefs.SetInt (musicKey, 1);
 		} else {
-			PlayerPrefs.SetInt (key2, 0);
+			PlayerPrefs.SetInt (musicKey, 0);
 		}
 		if (sounds) {
-			PlayerPrefs.SetInt (key3, 1);
+			PlayerPrefs.SetInt (soundsKey, 1);
 		} else {
-			PlayerPrefs.SetInt (key3, 0);
+			PlayerPrefs.SetInt (soundsKey, 0);
 		}
 		PlayerPrefs.Save ();
 	}
 
 	void LoadLanguage () { //Saving and loading languages
-		LcM.ChangeLanguagetTo (PlayerPrefs.GetInt (key4));
+		LcM.ChangeLanguagetTo (PlayerPrefs.GetInt (languageKey));
 	}
 
 	public void SaveOnlyLanguage (int language) {
-		PlayerPrefs.SetInt (key4, language);
+		PlayerPrefs.SetInt (languageKey, language);
 	}
 
 	//Load language state -> if it's first run it creates the proper key for language
 	bool CheckIfLanguageExists () {
-		if (!PlayerPrefs.HasKey (key4)) {
-			PlayerPrefs.SetInt (key4, 1);
+		if (!PlayerPrefs.HasKey (languageKey)) {
+			PlayerPrefs.SetInt (languageKey, 1);
 			return false;
 		}
 		return true;
@@ -498,8 +498,8 @@ public class GameFlowManager : MonoBehaviour {
 		yield return StartCoroutine (UIM.ShowHidePauseGame (pauseUnpause));
 	}
 
-	public void QuitButton (bool sH) {
-		StartCoroutine (UIM.ShowHideQuitGame (sH));
+	public void QuitButton (bool showHide) {
+		StartCoroutine (UIM.ShowHideQuitGame (showHide));
 	}
 
 	public void ExitApplication () {
