@@ -117,26 +117,26 @@ public class ButtonsManager : MonoBehaviour {
 	/// </summary>
 	public void ChangeLanguageEn () {
 		AM.PlayButtonSound ();
-		GFM.LcM.ChangeLanguagetTo (1);
+		GFM.LcM.ChangeLanguageTo (1);
 	}
 	public void ChangeLanguageDe () {
 		AM.PlayButtonSound ();
-		GFM.LcM.ChangeLanguagetTo (2);
+		GFM.LcM.ChangeLanguageTo (2);
 	}
 	public void ChangeLanguageEs () {
 		AM.PlayButtonSound ();
-		GFM.LcM.ChangeLanguagetTo (3);
+		GFM.LcM.ChangeLanguageTo (3);
 	}
 	public void ChangeLanguageFr () {
 		AM.PlayButtonSound ();
-		GFM.LcM.ChangeLanguagetTo (4);
+		GFM.LcM.ChangeLanguageTo (4);
 	}
 	public void ChangeLanguageIt () {
 		AM.PlayButtonSound ();
-		GFM.LcM.ChangeLanguagetTo (5);
+		GFM.LcM.ChangeLanguageTo (5);
 	}
 	public void ChangeLanguageBrPt () {
 		AM.PlayButtonSound ();
-		GFM.LcM.ChangeLanguagetTo (6);
+		GFM.LcM.ChangeLanguageTo (6);
 	}
 }

@@ -223,7 +223,7 @@ public class GameFlowManager : MonoBehaviour {
 	}
 
 	void LoadLanguage () { //Saving and loading languages
-		LcM.ChangeLanguagetTo (PlayerPrefs.GetInt (languageKey));
+		LcM.ChangeLanguageTo (PlayerPrefs.GetInt (languageKey));
 	}
 
 	public void SaveOnlyLanguage (int language) {

@@ -123,7 +123,7 @@ public class LocalizationManager : MonoBehaviour
 	public string Resume;
 
 	/// <summary>
-	/// Assigned only in Init, so Init must run before FirstStart or ChangeLanguagetTo.
+	/// Assigned only in Init, so Init must run before FirstStart or ChangeLanguageTo.
 	/// </summary>
 	private LanguageManager LangM;
 
@@ -254,7 +254,7 @@ public class LocalizationManager : MonoBehaviour
 	/// <summary>
 	/// An id outside 1–6 leaves the culture as it is but is still saved and followed by a reload.
 	/// </summary>
-	public void ChangeLanguagetTo(int langID) //load in settings only!
+	public void ChangeLanguageTo(int langID) //load in settings only!
 	{
 		switch (langID) { //here sets locks for game languages
 		case 1:
