@@ -106,7 +106,7 @@ public class Tween : MonoBehaviour {
 		}
 	}
 
-	public static IEnumerator ConstatRotation2D (Transform tr, float speedAndDirection) {
+	public static IEnumerator ConstantRotation2D (Transform tr, float speedAndDirection) {
 		if (tr == null)
 			yield break;
 		while (tr.gameObject.activeInHierarchy) {

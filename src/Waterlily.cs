@@ -37,7 +37,7 @@ public class Waterlily : MonoBehaviour {
 		leknos[leknoID].SetActive (true);
 		leknos[leknoID].transform.localPosition = new Vector3 (x*2.05f, y*1.85f);
 		StartCoroutine(Tween.BounceLocalScale(leknos[leknoID].transform, Random.Range(0.05f, 0.15f), Tween.AbsRange(0.3f, 0.5f)));
-		StartCoroutine(Tween.ConstatRotation2D(leknos[leknoID].transform, Random.Range(-2f, 2f)));
+		StartCoroutine(Tween.ConstantRotation2D(leknos[leknoID].transform, Random.Range(-2f, 2f)));
 		leknoID++;
 		// Reuses the 15 lily objects in turn, so a 16th lily takes over the first object.
 		if (leknoID > 14)
