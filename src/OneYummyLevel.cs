@@ -70,19 +70,18 @@ public class OneYummyLevel
     {
         size = (level[1] - '0');
 
-        int moveOne = (((level[2] - '0') * 10) + (level[3] - '0'));
-        int moveTwo = (((level[4] - '0') * 10) + (level[5] - '0'));
-        int moveThree = (((level[6] - '0') * 10) + (level[7] - '0'));
+        int firstMrkvaTile = (((level[2] - '0') * 10) + (level[3] - '0'));
+        int secondMrkvaTile = (((level[4] - '0') * 10) + (level[5] - '0'));
+        int thirdMrkvaTile = (((level[6] - '0') * 10) + (level[7] - '0'));
 
         timeToStart = (((level[8] - '0') * 10) + (level[9] - '0'));
 
-        int coutnforMrkvas = 0;
+        int tileIndex = 0;
 
         for (int i = 10; i < level.Length - 2; i++)
         {
-            // coutnforMrkvas is the tile's index in the list, so a tile gets a carrot when its
-            // index equals one of the three.
-            if (coutnforMrkvas == moveOne || coutnforMrkvas == moveTwo || coutnforMrkvas == moveThree)
+            // A tile gets a carrot when its index in the list equals one of the three.
+            if (tileIndex == firstMrkvaTile || tileIndex == secondMrkvaTile || tileIndex == thirdMrkvaTile)
             {
                 tiles.Add(new YummyLevelTile((level[i] - '0'), (level[i + 1] - '0'), (level[i + 2] - '0'), 1));
             }
@@ -93,7 +92,7 @@ public class OneYummyLevel
 
             // Together with the loop's i++ this steps three characters per tile.
             i += 2;
-            coutnforMrkvas++;
+            tileIndex++;
         }
     }
 
