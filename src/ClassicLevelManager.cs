@@ -79,16 +79,16 @@ public class ClassicLevelManager : MonoBehaviour {
 			if (i > 0 && i % 4 == 0) {
 				rowId += 1;
 			}
-			bool l;
+			bool locked;
 			if (savedLevels [i].locked == 1) {
-				l = true;
+				locked = true;
 			} else {
-				l = false;
+				locked = false;
 			}
 			if (savedLevels [i].mrkvas > 3) {
 				savedLevels [i].mrkvas = 3;
 			}
-			soManyRows [rowId].fourButtonsInRow [i - (4 * rowId)].SetParameters (savedLevels [i].mrkvas, 0, l);
+			soManyRows [rowId].fourButtonsInRow [i - (4 * rowId)].SetParameters (savedLevels [i].mrkvas, 0, locked);
 		}
 	}
 }
