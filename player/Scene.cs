@@ -163,7 +163,7 @@ public static class Scene
 		tk2dUIScrollableArea yummyArea = LevelList(yummyMenu, "Yummy", 1, BM, out Row[] yummyRows);
 		tk2dUIScrollableArea movingArea = LevelList(movingMenu, "Moving", 2, BM, out Row[] movingRows);
 		CLM.soManyRows = classicRows; YLM.soManyRows = yummyRows; MLM.soManyRows = movingRows;
-		GFM.CSS.yummyScrollableArea = classicArea; GFM.YSS.yummyScrollableArea = yummyArea; GFM.MSS.yummyScrollableArea = movingArea;
+		GFM.CSS.scrollableArea = classicArea; GFM.YSS.scrollableArea = yummyArea; GFM.MSS.scrollableArea = movingArea;
 		RM.scrollableAreas = new[] { classicArea.transform, yummyArea.transform, movingArea.transform };
 		CLM.mrkvasInMenu = Text(classicMenu, "ClassicCarrots", 3, 8.5f);
 		YLM.mrkvasInMenu = Text(yummyMenu, "YummyCarrots", 3, 8.5f);

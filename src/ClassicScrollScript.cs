@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class ClassicScrollScript : MonoBehaviour {
-	public tk2dUIScrollableArea yummyScrollableArea;
+	public tk2dUIScrollableArea scrollableArea;
 	public float percent;
 
 	public void SetAreaToLatestUnlockedLevel(int levelID) {
@@ -20,6 +20,6 @@ public class ClassicScrollScript : MonoBehaviour {
 			
 		// Scroll position as a fraction of 60 rows, e.g. row 30 gives 0.5.
 		percent = rowID / 60f;
-		yummyScrollableArea.SetScrollPercentWithoutEvent(percent);
+		scrollableArea.SetScrollPercentWithoutEvent(percent);
 	}
 }

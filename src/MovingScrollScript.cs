@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class MovingScrollScript : MonoBehaviour {
-	public tk2dUIScrollableArea yummyScrollableArea;
+	public tk2dUIScrollableArea scrollableArea;
 	public float percent;
 
 	public void SetAreaToLatestUnlockedLevel(int levelID) {
@@ -19,6 +19,6 @@ public class MovingScrollScript : MonoBehaviour {
 		// Fraction of 60 rows; SetScrollPercentWithoutEvent moves the area without firing scroll
 		// events.
 		percent = rowID / 60f;
-		yummyScrollableArea.SetScrollPercentWithoutEvent(percent);
+		scrollableArea.SetScrollPercentWithoutEvent(percent);
 	}
 }

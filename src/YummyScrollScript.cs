@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class YummyScrollScript : MonoBehaviour 
 {
-	public tk2dUIScrollableArea yummyScrollableArea;
+	public tk2dUIScrollableArea scrollableArea;
 	public float percent;
 
 	public void SetAreaToLatestUnlockedLevel(int levelID) {
@@ -20,6 +20,6 @@ public class YummyScrollScript : MonoBehaviour
 		// Row divided by 60 gives the scroll fraction; an id at 232 or above gives a row past 58,
 		// so the fraction ends up near 1.
 		percent = rowID / 60f;
-		yummyScrollableArea.SetScrollPercentWithoutEvent(percent);
+		scrollableArea.SetScrollPercentWithoutEvent(percent);
 	}
 }
