@@ -301,7 +301,7 @@ public static class Scene
 		LcM.UI_Hint = new[] { Text(hintButton.transform, "HintLabel") };
 
 		// Overlay, cursor and blockers.
-		UIM.overlyOverlayingImage = Blocker("Overlay", -10).GetComponent<BoxCollider>();
+		UIM.overlayImage = Blocker("Overlay", -10).GetComponent<BoxCollider>();
 		UIM.cursor = Add<tk2dSprite>(null, "Cursor", 0, 0, -11).gameObject;
 		UIM.buttonsBlocker = Blocker("ButtonsBlocker", -9);
 		GM.panelBlockingButtons = Blocker("PanelBlockingButtons", -9);

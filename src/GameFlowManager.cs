@@ -513,7 +513,7 @@ public class GameFlowManager : MonoBehaviour {
 		if (Input.GetKeyDown (KeyCode.Escape)) {
 			if (UIM.pauseGame.localPosition.x == 0 && UIM.pauseGame.localPosition.y == 0) {
 				PauseGame (false);
-			} else if (UIM.gameUI.activeInHierarchy && !UIM.overlyOverlayingImage.gameObject.activeInHierarchy) {
+			} else if (UIM.gameUI.activeInHierarchy && !UIM.overlayImage.gameObject.activeInHierarchy) {
 				ShowLevelsMenu ();
 			} else if (UIM.menuObjects [1].activeInHierarchy || UIM.menuObjects [2].activeInHierarchy ||
 					   UIM.menuObjects [3].activeInHierarchy || UIM.menuObjects [4].activeInHierarchy ||

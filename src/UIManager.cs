@@ -80,7 +80,7 @@ public class UIManager : MonoBehaviour
     public TextMeshPro hintsGameText;
 
     //image used for overlaying when we are in preview or other game state
-    public BoxCollider overlyOverlayingImage;
+    public BoxCollider overlayImage;
     #endregion
 
     #region Game WON or LOST objects manipulation
@@ -186,7 +186,7 @@ public class UIManager : MonoBehaviour
         pauseGame.localPosition = -pausePos;
         pauseGame.gameObject.SetActive(true);
 
-        overlyOverlayingImage.gameObject.SetActive(false);
+        overlayImage.gameObject.SetActive(false);
     }
 
 
@@ -424,7 +424,7 @@ public class UIManager : MonoBehaviour
 
     public void EnableDisablingOverlay(bool YN)
     {
-        overlyOverlayingImage.gameObject.SetActive(YN);
+        overlayImage.gameObject.SetActive(YN);
     }
 
 
