@@ -20,7 +20,7 @@ public class Hints
         {
             // Uses raw char codes, not digit values, so each char is a whole number; the string
             // length must be even.
-            moves.Add(new MovesHistory(((int)str[i]), ((int)str[i + 1])));
+            moves.Add(new MovesHistory(str[i], str[i + 1]));
         }
     }
 
@@ -59,7 +59,7 @@ public class MovingHints
 
         for (int i = 0; i < str.Length; i += 2)
         {
-            movingMoves.Add(new MovingMovesHistory(((int)str[i]), ((int)str[i + 1])));
+            movingMoves.Add(new MovingMovesHistory(str[i], str[i + 1]));
         }
     }
 

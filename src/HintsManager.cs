@@ -37,12 +37,10 @@ public class HintsManager : MonoBehaviour
     private IEnumerator CopyHintsFiles()
     {
         string assetsPath = LevelManager.GetFirstPath(fileName);
-        WWW w = null;
-        w = new WWW(assetsPath);
+        WWW w = new WWW(assetsPath);
         yield return w;
         File.WriteAllBytes(LevelManager.GetPath(fileName), w.bytes);
         w.Dispose();
-        w = null;
     }
 
     /// <summary>
@@ -164,7 +162,7 @@ public class HintsManager : MonoBehaviour
         }
         else
         {
-          throw (new System.Exception("ERROR when checking type of level in HINTS MANAGER - TYPE OF LEVEL: " + GFM.GM.typeOfThisLevel));
+          throw new System.Exception("ERROR when checking type of level in HINTS MANAGER - TYPE OF LEVEL: " + GFM.GM.typeOfThisLevel);
         }
         SaveManager.SaveSaveFile(saveFile);
         GFM.UIM.SetAllLevelTexts();

@@ -53,7 +53,6 @@ public class LevelManager : MonoBehaviour {
 		yield return w;
 		File.WriteAllBytes (GetPath (fileName), w.bytes);
 		w.Dispose ();
-		w = null;
 		yield return null;
 	}
 
