@@ -66,8 +66,8 @@ public class OneClassicLevel
         movesForTwoMrkvas = ((level[4] - '0') * 10);
         movesForTwoMrkvas += (level[5] - '0');
         timeToStart = (((level[6] - '0') * 10) + (level[7] - '0'));
-        // Steps by 3: i += 2 plus i++. Tiles begin at index 8.
-        for (int i = 8; i < level.Length - 2; i += 2, i++)
+        // Tiles begin at index 8.
+        for (int i = 8; i < level.Length - 2; i += 3)
         {
             tiles.Add(new ClassicLevelTile((level[i] - '0'), (level[i + 1] - '0'), (level[i + 2] - '0')));
         }

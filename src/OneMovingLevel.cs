@@ -31,7 +31,7 @@ public class OneMovingLevel
         timeToStart = ((level[6] - '0') * 10);
         timeToStart += (level[7] - '0');
 
-        for (int i = 8; i < level.Length - 2; i += 2, i++)
+        for (int i = 8; i < level.Length - 2; i += 3)
         {
             tiles.Add(new ClassicLevelTile(((level[i] - '0')), ((level[i+1] - '0')), ((level[i+2] - '0'))));
         }
