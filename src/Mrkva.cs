@@ -69,11 +69,11 @@ public class Mrkva : MonoBehaviour {
         {
             // Steps use the fixed timestep rather than frame time, so the 0.2 duration counts
             // fixed steps, not real time. Alpha falls by 5 per second, reaching zero after 0.2.
-            float i = Time.fixedDeltaTime;
-            mrkva.position += new Vector3(0f, i *0.2f);
-            mrkva.GetComponent<tk2dSprite>().color -= new Color(0, 0, 0, i * 5);
-            mrkvaShadow.GetComponent<tk2dSprite>().color -= new Color(0, 0, 0, i * 5);
-            time += i;
+            float step = Time.fixedDeltaTime;
+            mrkva.position += new Vector3(0f, step *0.2f);
+            mrkva.GetComponent<tk2dSprite>().color -= new Color(0, 0, 0, step * 5);
+            mrkvaShadow.GetComponent<tk2dSprite>().color -= new Color(0, 0, 0, step * 5);
+            time += step;
             yield return new WaitForEndOfFrame();
         }
 
